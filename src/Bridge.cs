@@ -97,8 +97,8 @@ public class Bridge : MonoBehaviour {
 						g_cube.Rotate (new Vector3 (0, Direction, 0), Speed);
 					}
 				}else{
-					// The E direction stops at the same test but does not snap to E_Angle.
-					if(Mathf.DeltaAngle(g_cube.eulerAngles.y,E_Angle)>=0.1f){
+					// The E direction stops once the yaw has passed E_Angle going up; it does not snap.
+					if(Mathf.DeltaAngle(g_cube.eulerAngles.y,E_Angle)<=-0.1f){
 						isRotation=false;
 						isEnd=true;
 					}else{

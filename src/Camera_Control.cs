@@ -18,9 +18,9 @@ public class Camera_Control : MonoBehaviour {
 	/// Runs after every Update, so it sees this frame's final position.
 	/// </summary>
 	void LateUpdate () {
-		Vector3 dist = transform.position - Prev;
+		Vector3 dist = Character.transform.position - Prev;
 		transform.Translate( dist );
-		Prev = transform.position;
+		Prev = Character.transform.position;
 	}
 
 }

@@ -33,7 +33,7 @@ public class Title_UI : MonoBehaviour {
     public Slider Slider_Master;
     public Slider Slider_BGM;
     public Slider Slider_SE;
-    public GameObject[] QualityCheck = new GameObject[2];
+    public GameObject[] QualityCheck = new GameObject[3];
 
     //Credit
     public GameObject UI_Credit;
@@ -502,7 +502,6 @@ public class Title_UI : MonoBehaviour {
     {
         Click.Play();
         // The second argument also applies the costly settings such as anti-aliasing right away.
-        // Level 2 needs a third check mark, but the array is created with a length of two.
         QualitySettings.SetQualityLevel(2, true);
         Quality_Hide_Update();
     }
