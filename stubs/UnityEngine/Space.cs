@@ -85,7 +85,7 @@ namespace UnityEngine {
 		static float Deg(double r) => (float)(r * 180 / Math.PI);
 		static float Wrap(float d) {
 			d %= 360;
-			if (d < 0) d += 360;
+			if (d <= 0) d += 360;
 			return d >= 360 ? d - 360 : d;
 		}
 	}
