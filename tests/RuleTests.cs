@@ -11,6 +11,15 @@ public class RuleTests : Play {
 		return Find<Sun_Maneger>();
 	}
 
+	// Stage02 with the boss entered.
+	static Enemy_Balor Boss() {
+		Load("Stage02");
+		var balor = Find("Enemy_Balor").GetComponent<Enemy_Balor>();
+		balor.gameObject.SetActive(true);
+		Run("wait 0.02");
+		return balor;
+	}
+
 	[Fact]
 	public void Sun_RefusesStepsPastEitherEndAndBothKeysTogether() {
 		var sun = SunInReach();
@@ -58,19 +67,14 @@ public class RuleTests : Play {
 		Assert.Equal(far.transform, player.GetEnemy(1));
 		Assert.Null(player.GetEnemy(2));
 
-		Load("Stage02");
+		var balor = Boss();
 		player = Find("Character").GetComponent<Character>();
-		var balor = Find("Enemy_Balor").GetComponent<Enemy_Balor>();
-		balor.gameObject.SetActive(true);
 		Assert.Equal(balor.HitPoint, player.GetEnemy(0));
 	}
 
 	[Fact]
 	public void Boss_TakesHitsOnlyUnshielded_AndSoundsEveryThirdHitFromTheSecond() {
-		Load("Stage02");
-		var balor = Find("Enemy_Balor").GetComponent<Enemy_Balor>();
-		balor.gameObject.SetActive(true);
-		Run("wait 0.02");
+		var balor = Boss();
 		balor.HPSub(2);
 		Assert.Equal(200, balor.HP);
 		Assert.False(balor.Audio_Block.isPlaying);
@@ -92,10 +96,7 @@ public class RuleTests : Play {
 
 	[Fact]
 	public void FireArea_TakesHalfItsDamageFromTheBoss() {
-		Load("Stage02");
-		var balor = Find("Enemy_Balor").GetComponent<Enemy_Balor>();
-		balor.gameObject.SetActive(true);
-		Run("wait 0.02");
+		var balor = Boss();
 		balor.Switch_Shadow_Area(true);
 		Object.Instantiate(Find("Character").GetComponent<Character>().FireArea, balor.transform.position, Quaternion.identity);
 		Run("wait 0.02");
