@@ -15,7 +15,7 @@ public class FireBall : MonoBehaviour {
 	void Update () {
 		// Re-aims every frame, so the ball follows a moving target.
 		transform.LookAt(Target);
-		transform.Translate( transform.forward * Speed * Time.deltaTime );
+		transform.Translate( Vector3.forward * Speed * Time.deltaTime );
 	}
 	public void OnTriggerEnter(Collider other) {
 		// Regular enemies take 3 and the boss 2. The ball is destroyed on the hit.

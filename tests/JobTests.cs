@@ -258,13 +258,17 @@ public class JobTests : Play {
 	public void Job11_PlayerAttack() {
 		Load("Stage01");
 		var player = Find<Character>();
+		// An enemy behind the player: each ball turns and flies back to it.
+		var enemy = Object.Instantiate(Find<Enemy_Pop>().Pop_Enemy[0], new Vector3(0, 0, -4), Quaternion.identity).GetComponent<Enemy_Base>();
 		Run("mouse 0 down", "wait 0.02");
 		Assert.Equal(1, Count("FireBall(Clone)"));
 		Assert.True(player.Fire.isPlaying);
 		Run("wait 0.5");
-		Assert.Equal(2, Count("FireBall(Clone)"));
+		Assert.Equal(2, enemy.HP);
+		Assert.Equal(1, Count("FireBall(Clone)"));
 		Run("mouse 0 up", "wait 1");
-		Assert.Equal(2, Count("FireBall(Clone)"));
+		Assert.True(enemy == null);
+		Assert.Equal(0, Count("FireBall(Clone)"));
 
 		Run("mouse 1 down", "wait 2.9");
 		var area = Find("FireArea(Clone)").GetComponent<FireArea>();
