@@ -106,6 +106,7 @@ public static class Scenes {
 		ui.g_StartGame_Character = walker;
 		Fill(ui);
 		Fill(movie);
+		movie._title.loop = movie._openbattle.loop = true;
 		movie._title.Play();
 		Hide(ui.g_StartGame, ui.g_StartGame_Camera, ui.g_StartGame_Guide, ui.UI_Option, ui.UI_Credit, ui.Movie, movie.Camera,
 			ui.UI_Library, ui.UI_Library_Character, ui.UI_Library_Item,
@@ -243,7 +244,7 @@ public static class Scenes {
 
 	static void Stage01() {
 		var stage = Stage(true);
-		Fill(stage.gameObject.AddComponent<Stage01>());
+		Fill(stage.gameObject.AddComponent<Stage01>())._bgm.loop = true;
 		var pop = Area<Enemy_Pop>("Enemy_Pop", V(0, 0, 10), 4);
 		pop.Pop_Enemy = new[] { Enemy("Enemy_0", false), Enemy("Enemy_1", true), Enemy("Enemy_0", false) };
 		pop.Pop_Position = Obj("Pop_Position", V(0, 0, 16)).transform;
@@ -287,6 +288,7 @@ public static class Scenes {
 		under.gameObject.AddComponent<SphereCollider>().radius = 2;
 		s2.Enemy_Balor = boss;
 		Fill(s2);
+		s2._battle.loop = s2._boss.loop = true;
 		Hide(s2.Event_BalorIn);
 	}
 
@@ -298,8 +300,10 @@ public static class Scenes {
 		walker.AddComponent<SphereCollider>();
 		var goal = Area<End_Goal>("End_Goal", V(0, 0, 10), 4);
 		goal._animation = goal.gameObject.AddComponent<Animation>();
-		goal.bgm = With<AudioSource>("bgm").gameObject;
-		goal.bgm.GetComponent<AudioSource>().Play();
+		var bgm = With<AudioSource>("bgm");
+		bgm.loop = true;
+		bgm.Play();
+		goal.bgm = bgm.gameObject;
 	}
 
 	static void Credit() {

@@ -73,7 +73,7 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
-	public void Boss_TakesHitsOnlyUnshielded_AndSoundsEveryThirdHitFromTheSecond() {
+	public void Boss_TakesHitsOnlyUnshielded_AndSoundsEveryThirdHitFromTheSecondOnceTheLastHasEnded() {
 		var balor = Boss();
 		balor.HPSub(2);
 		Assert.Equal(200, balor.HP);
@@ -81,6 +81,8 @@ public class RuleTests : Play {
 		balor.HPSub(2);
 		Assert.Equal(200, balor.HP);
 		Assert.True(balor.Audio_Block.isPlaying);
+		Run("wait 1");
+		Assert.False(balor.Audio_Block.isPlaying);
 		balor.Switch_Shadow_Area(true);
 		var ball = Object.Instantiate(Find("Character").GetComponent<Character>().FireBall, balor.transform.position, Quaternion.identity);
 		ball.GetComponent<FireBall>().Target = balor.HitPoint;
@@ -88,9 +90,16 @@ public class RuleTests : Play {
 		Assert.Equal(198, balor.HP);
 		Assert.True(ball == null);
 		balor.HPSub(2);
+		balor.Switch_Shadow_Area(false);
+		balor.HPSub(2);
+		Assert.Equal(196, balor.HP);
+		Assert.True(balor.Audio_Block.isPlaying);
+		balor.Switch_Shadow_Area(true);
+		balor.HPSub(2);
+		balor.HPSub(2);
 		Assert.False(balor.Audio_Damege.isPlaying);
 		balor.HPSub(2);
-		Assert.Equal(194, balor.HP);
+		Assert.Equal(190, balor.HP);
 		Assert.True(balor.Audio_Damege.isPlaying);
 	}
 

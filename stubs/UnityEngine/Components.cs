@@ -63,15 +63,20 @@ namespace UnityEngine {
 		internal override void Copied() => queued = new List<string>();
 	}
 
+	// There are no clips: a sound plays for 1 s of game time, a looping one until Stop.
 	public class AudioSource : Behaviour {
-		public bool isPlaying { get; private set; }
+		public bool loop;
+		bool playing;
+		double end;
+		public bool isPlaying => playing && (loop || Engine.now + Engine.Eps < end);
 		public void Play() {
-			isPlaying = true;
+			playing = true;
+			end = Engine.now + 1;
 			Engine.Log("sound " + gameObject.name);
 		}
 		public void Stop() {
 			if (isPlaying) Engine.Log("sound " + gameObject.name + " stopped");
-			isPlaying = false;
+			playing = false;
 		}
 	}
 }
