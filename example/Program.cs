@@ -5,7 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 
 public static class Program {
 	public static void Main() {
@@ -54,6 +57,11 @@ public static class Commands {
 		case "click" when w.Length == 2 || w.Length == 3:
 			Click(w[1], w.Length == 3 ? w[2] : null, output);
 			break;
+		case "slider" when w.Length == 3 && number:
+			var slider = Engine.Objects.FirstOrDefault(o => o.name == w[1] && o.GetComponent<Slider>())?.GetComponent<Slider>();
+			if (slider) slider.value = value;
+			else output.WriteLine("no slider named " + w[1]);
+			break;
 		case "show" when w.Length == 2:
 			Show(w[1], output);
 			break;
@@ -61,6 +69,7 @@ public static class Commands {
 			output.WriteLine("unknown command: " + line);
 			break;
 		}
+		Engine.TraceSettings();
 		return !Engine.HasQuit;
 	}
 
@@ -90,13 +99,30 @@ public static class Commands {
 	}
 
 	static void Show(string name, TextWriter output) {
-		var g = Engine.Objects.FirstOrDefault(o => o.name == name);
-		if (g == null) {
-			output.WriteLine("no object named " + name);
-			return;
+		var found = Engine.Objects.Where(o => o.name == name).ToList();
+		if (found.Count == 0) output.WriteLine("no object named " + name);
+		foreach (var g in found) {
+			var parts = g.GetComponents<Component>().Select(Part).Where(p => p != null);
+			output.WriteLine(name + ": " + (g.activeInHierarchy ? "active" : "inactive") + ", position " + g.transform.position +
+				", rotation " + g.transform.eulerAngles + string.Concat(parts.Select(p => ", " + p)));
 		}
-		var character = g.GetComponent<Character>();
-		output.WriteLine(name + ": " + (g.activeInHierarchy ? "active" : "inactive") + ", position " + g.transform.position +
-			", rotation " + g.transform.eulerAngles + (character ? ", HP " + character.HP + "/" + character.MaxHP : ""));
 	}
+
+	// What a player sees of a component: a script's HP, and the state of the engine's parts.
+	static string Part(Component c) => c switch {
+		LineRenderer l => "line " + OnOff(l) + " from " + l.GetPosition(0) + " to " + l.GetPosition(1),
+		Renderer r => "alpha " + F(r.material.GetColor("_Color").a) + ", sorting layer " + r.sortingLayerName + ", shadows " + r.shadowCastingMode,
+		Light l => "light " + OnOff(l) + ", range " + F(l.range),
+		DepthOfFieldDeprecated b => "blur " + OnOff(b),
+		ParticleSystem p => "particle size " + F(p.startSize),
+		SphereCollider s => "radius " + F(s.radius),
+		NavMeshAgent a => "speed " + F(a.speed),
+		RectTransform t => "size " + t.localScale,
+		MonoBehaviour m when m.GetType().GetField("HP") is FieldInfo hp =>
+			"HP " + hp.GetValue(m) + (m.GetType().GetField("MaxHP") is FieldInfo max ? "/" + max.GetValue(m) : ""),
+		_ => null
+	};
+
+	static string OnOff(Behaviour b) => b.enabled ? "on" : "off";
+	static string F(float value) => value.ToString("0.##", CultureInfo.InvariantCulture);
 }

@@ -49,10 +49,7 @@ public class JobTests : Play {
 			for (int i = 0; i < 3; i++) Assert.Equal(i == level, Shown("QualityCheck_" + i));
 		}
 		var ui = Find<Title_UI>();
-		ui.Slider_Master.value = -5;
-		ui.Slider_BGM.value = -10;
-		ui.Slider_SE.value = -15;
-		Run("wait 0.02");
+		Run("slider Slider_Master -5", "slider Slider_BGM -10", "slider Slider_SE -15", "wait 0.02");
 		Assert.True(ui.mixer.GetFloat("VolumeMaster", out var master) & ui.mixer.GetFloat("VolumeBGM", out var bgm) & ui.mixer.GetFloat("VolumeSE", out var se));
 		Assert.Equal((-5f, -10f, -15f), (master, bgm, se));
 	}

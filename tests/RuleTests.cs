@@ -126,10 +126,10 @@ public class RuleTests : Play {
 	public void Start_SaysSoForUnknownCommandsAndNames_AndChangesNothing() {
 		Load("Title");
 		var output = new StringWriter();
-		foreach (var line in new[] { "jump", "press X", "axis Up 1", "wait soon", "show Nobody", "click Fly", "click Option maybe" })
+		foreach (var line in new[] { "jump", "press X", "axis Up 1", "wait soon", "show Nobody", "slider UI_Title 1", "click Fly", "click Option maybe" })
 			Assert.True(Commands.Run(line, output));
 		Assert.Equal(new[] { "unknown command: jump", "unknown command: press X", "unknown command: axis Up 1", "unknown command: wait soon",
-			"no object named Nobody", "no active script has Fly", "no active script has Option maybe", "" }, output.ToString().Split('\n'));
+			"no object named Nobody", "no slider named UI_Title", "no active script has Fly", "no active script has Option maybe", "" }, output.ToString().Split('\n'));
 		Assert.True(Shown("UI_Title"));
 		Assert.False(Commands.Run("quit", output));
 	}

@@ -2,6 +2,7 @@
 // is no renderer, physics or sound: they keep the state the scripts set and read back.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine {
 	// Triggers only; a plain Collider counts as a small sphere, boxes stay axis-aligned.
@@ -38,6 +39,7 @@ namespace UnityEngine {
 	public class LineRenderer : Renderer {
 		internal readonly Vector3[] positions = new Vector3[2];
 		public void SetPosition(int index, Vector3 position) => positions[index] = position;
+		public Vector3 GetPosition(int index) => positions[index];
 	}
 
 	public class Material : Object {
@@ -121,10 +123,12 @@ namespace UnityEngine.Rendering {
 }
 
 namespace UnityEngine.Audio {
-	// The mixer keeps each exposed parameter as it is set.
+	// The mixer keeps each exposed parameter as it is set; a change of value is traced.
 	public class AudioMixer : Object {
 		readonly Dictionary<string, float> values = new Dictionary<string, float>();
 		public bool SetFloat(string name, float value) {
+			if (!values.TryGetValue(name, out var old) || old != value)
+				Engine.Log("mixer " + name + " " + value.ToString(CultureInfo.InvariantCulture));
 			values[name] = value;
 			return true;
 		}

@@ -114,6 +114,7 @@ namespace UnityEngine {
 				if (c is T t) return t;
 			return default;
 		}
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
 		public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
