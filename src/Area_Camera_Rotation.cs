@@ -19,11 +19,15 @@ public class Area_Camera_Rotation : MonoBehaviour {
 
 	}
 	/// <summary>
-	/// After 0.2 seconds the yaw saved on entry is restored.
+	/// After 0.2 seconds the yaw saved on entry is restored; leaving before it was applied cancels it instead.
 	/// </summary>
 	public void OnTriggerExit (Collider other){
 		if (other.gameObject.GetComponent<Character> ()) {
-			Invoke("Out",0.2f);
+			if (IsInvoking("In")) {
+				CancelInvoke("In");
+			} else {
+				Invoke("Out",0.2f);
+			}
 		}
 	}
 

@@ -220,8 +220,7 @@ public class Title_UI : MonoBehaviour {
     public void Library()
     {
         Click.Play();
-        // Leaving the library clears both tabs and hides every model, but the per-entry flags stay
-        // as they were, so the next click on an entry may close it instead of opening it.
+        // Leaving the library clears both tabs, hides every model and clears the per-entry flags.
         if (isLibrary)
         {
             UI_Title.SetActive(true);
@@ -236,6 +235,11 @@ public class Title_UI : MonoBehaviour {
             Model_Library_Character_02.SetActive(false);
             Model_Library_Item_00.SetActive(false);
             Model_Library_Item_01.SetActive(false);
+            isLibrary_Character_00 = false;
+            isLibrary_Character_01 = false;
+            isLibrary_Character_02 = false;
+            isLibrary_Item_00 = false;
+            isLibrary_Item_01 = false;
         }
         else
         {
@@ -258,6 +262,9 @@ public class Title_UI : MonoBehaviour {
             Model_Library_Character_01.SetActive(false);
             Model_Library_Character_02.SetActive(false);
             isLibrary_Character = false;
+            isLibrary_Character_00 = false;
+            isLibrary_Character_01 = false;
+            isLibrary_Character_02 = false;
         }
         else
         {
@@ -268,6 +275,8 @@ public class Title_UI : MonoBehaviour {
             Model_Library_Item_00.SetActive(false);
             Model_Library_Item_01.SetActive(false);
             isLibrary_Item = false;
+            isLibrary_Item_00 = false;
+            isLibrary_Item_01 = false;
             isLibrary_Character = true;
         }
     }
@@ -284,6 +293,8 @@ public class Title_UI : MonoBehaviour {
             Model_Library_Item_00.SetActive(false);
             Model_Library_Item_01.SetActive(false);
             isLibrary_Item = false;
+            isLibrary_Item_00 = false;
+            isLibrary_Item_01 = false;
         }
         else
         {
@@ -294,6 +305,9 @@ public class Title_UI : MonoBehaviour {
             Model_Library_Character_00.SetActive(false);
             Model_Library_Character_01.SetActive(false);
             Model_Library_Character_02.SetActive(false);
+            isLibrary_Character_00 = false;
+            isLibrary_Character_01 = false;
+            isLibrary_Character_02 = false;
         }
     }
 

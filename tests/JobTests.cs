@@ -187,6 +187,12 @@ public class JobTests : Play {
 		Near(45, player.Get_Camera_Y());
 		Run("wait 0.04");
 		Near(0, player.Get_Camera_Y());
+		// Left before the turn: the turn is cancelled.
+		player._navmeshagent.Warp(new Vector3(10, 0, 10));
+		Run("wait 0.04");
+		player._navmeshagent.Warp(new Vector3(0, 0, 0));
+		Run("wait 0.5");
+		Near(0, player.Get_Camera_Y());
 
 		var wall = Find("Wall").GetComponent<MeshRenderer>();
 		player._navmeshagent.Warp(new Vector3(0, 0, -30));

@@ -159,6 +159,7 @@ namespace UnityEngine {
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Call(this, methodName, Engine.now + time, repeatRate));
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(c => ReferenceEquals(c.owner, this) && c.method == methodName);
+		public bool IsInvoking(string methodName) => Engine.invokes.Exists(c => ReferenceEquals(c.owner, this) && c.method == methodName);
 		public void StartCoroutine(string methodName) => Engine.StartCoroutine(this, (System.Collections.IEnumerator)Engine.Send(this, methodName));
 		public static void print(object message) => Debug.Log(message);
 	}
