@@ -33,13 +33,13 @@ public class Area_Camera_Rotation : MonoBehaviour {
 
 	private void In(){
 
-		c_angle = _character.gameObject.GetComponent<Character> ().Get_Camera_Y ();
+		c_angle = _character.Get_Camera_Y ();
 
-		_character.gameObject.GetComponent<Character>().Camera_Y_Rotation(angle);
+		_character.Camera_Y_Rotation(angle);
 	}
 
 	private void Out(){
-		_character.gameObject.GetComponent<Character> ().Camera_Y_Rotation (c_angle);
+		_character.Camera_Y_Rotation (c_angle);
 	}
 
 }

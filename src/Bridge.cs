@@ -137,7 +137,7 @@ public class Bridge : MonoBehaviour {
 
 
 	public void Effect(){
-		GameObject beam =Instantiate(Effect_Bridge,Effect_Point.position,Quaternion.identity) as GameObject;
+		GameObject beam =Instantiate(Effect_Bridge,Effect_Point.position,Quaternion.identity);
 		// The beam is stood upright by turning it 270 degrees about X.
 		beam.transform.eulerAngles =new Vector3(270,0,0);
 	}

@@ -138,7 +138,7 @@ public class Character : MonoBehaviour {
 	}
 
 	public void Camera_Y_Rotation ( float f ) {
-		Debug.Log("Rotation" + f + "");
+		Debug.Log("Rotation" + f);
 		Camera_Axis.eulerAngles = new Vector3(Camera_Axis.eulerAngles.x,f ,Camera_Axis.eulerAngles.z);
 	}
 
@@ -288,7 +288,7 @@ public class Character : MonoBehaviour {
 		float sizeZ;
 		// The bar width is the HP fraction: 6 of 10 gives 0.6. Negative HP gives a negative scale.
 		// MaxHP of zero gives infinity or NaN.
-		sizeZ = ( (float)HP / (float)MaxHP );
+		sizeZ = ( (float)HP / MaxHP );
 		UI_HPBar.localScale = new Vector3( sizeZ , 1, 1);
 	}
 

@@ -19,7 +19,7 @@ public class Enemy_Pop : MonoBehaviour {
 			if (other.gameObject.GetComponent<Character> ()) {
 
 				foreach (GameObject Enemy in Pop_Enemy) {
-					GameObject g =Instantiate(Enemy,Pop_Position.position,Quaternion.identity) as GameObject;
+					GameObject g =Instantiate(Enemy,Pop_Position.position,Quaternion.identity);
 					g.GetComponent<Enemy_Base>().StartisSun=isSun;
 				}
 

@@ -22,7 +22,7 @@ public class Stage00_Goal : MonoBehaviour {
 	/// Takes the first UI_Maneger in the scene.
 	/// </summary>
 	void Start () {
-		_ui_maneger = FindObjectOfType<UI_Maneger> ().GetComponent<UI_Maneger> ();
+		_ui_maneger = FindObjectOfType<UI_Maneger> ();
 	}
 
 	public void OnTriggerEnter(Collider other) {

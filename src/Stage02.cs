@@ -35,7 +35,7 @@ public class Stage02 : MonoBehaviour {
 	/// thresholds are cumulative.
 	/// </summary>
 	public IEnumerator Battle_00() {
-		FindObjectOfType<UI_Maneger> ().GetComponent<UI_Maneger> ().Hide_GUI (false);
+		FindObjectOfType<UI_Maneger> ().Hide_GUI (false);
 
 		Event_Start.SetActive (true);
 		_stage_maneger._game_maneger.Character.SetActive (false);
@@ -43,7 +43,7 @@ public class Stage02 : MonoBehaviour {
 
 		yield return new WaitForSeconds (5.5f);
 
-		FindObjectOfType<UI_Maneger> ().GetComponent<UI_Maneger> ().Hide_GUI (true);
+		FindObjectOfType<UI_Maneger> ().Hide_GUI (true);
 
 		_stage_maneger._game_maneger.Character.SetActive (true);
 		Event_Start.SetActive (false);
@@ -263,7 +263,7 @@ public class Stage02 : MonoBehaviour {
 		yield return new WaitForSeconds (3f);
 		
 		Event_End.SetActive (true);
-		FindObjectOfType<UI_Maneger> ().GetComponent<UI_Maneger> ().Hide_Guide (false);
+		FindObjectOfType<UI_Maneger> ().Hide_Guide (false);
 		_stage_maneger._game_maneger.Character.SetActive (false);
 		Event_End.GetComponent<Animation> ().PlayQueued ("Event_Clear");
 
@@ -276,7 +276,7 @@ public class Stage02 : MonoBehaviour {
 	/// the enemy at Start_Point with no entry animation.
 	/// </summary>
 	public void Enemy_00_Instance(int i){
-		GameObject _enemy = Instantiate(Enemy_00, Start_Point.transform.position, Quaternion.identity) as GameObject;
+		GameObject _enemy = Instantiate(Enemy_00, Start_Point.transform.position, Quaternion.identity);
 
 		if (i == 0) {
 			_enemy.GetComponent<Enemy_Base> ()._animation.PlayQueued ("Enemy_00_Instance_0");
@@ -297,7 +297,7 @@ public class Stage02 : MonoBehaviour {
 	}
 
 	public void Enemy_01_Instance(int i){
-		GameObject _enemy = Instantiate(Enemy_01, Start_Point.transform.position, Quaternion.identity) as GameObject;
+		GameObject _enemy = Instantiate(Enemy_01, Start_Point.transform.position, Quaternion.identity);
 		
 		if (i == 0) {
 			_enemy.GetComponent<Enemy_Base> ()._animation.PlayQueued ("Enemy_01_Instance_0");

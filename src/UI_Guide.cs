@@ -74,7 +74,7 @@ public class UI_Guide : MonoBehaviour {
     {
         // Needs a UI_Maneger in the scene; without one FindObjectOfType returns null and this line
         // throws.
-        FindObjectOfType<UI_Maneger>().GetComponent<UI_Maneger>().Hide_Guide(true);
+        FindObjectOfType<UI_Maneger>().Hide_Guide(true);
         ison = true;
         Guide.SetActive(true);
         // On does not reset pages_count, so opening the guide again later keeps the old page
@@ -87,7 +87,7 @@ public class UI_Guide : MonoBehaviour {
     /// </summary>
     public void Off()
     {
-        FindObjectOfType<UI_Maneger>().GetComponent<UI_Maneger>().Hide_Guide(false);
+        FindObjectOfType<UI_Maneger>().Hide_Guide(false);
         ison = false;
         Guide.SetActive(false);
     }
