@@ -86,10 +86,10 @@ public class Character : MonoBehaviour {
 
 	void Move_Input ( ) {
 		Vector3 Forward = transform.TransformDirection(Vector3.forward );
-		Vector3 Left = transform.TransformDirection(Vector3.right );
+		Vector3 Right = transform.TransformDirection(Vector3.right );
 		// Direction uses the character's local axes. Diagonal input is not normalised, so full
 		// input on both axes gives magnitude about 1.41.
-		Direction = ( Input.GetAxis("Horizontal") * Left ) + ( Input.GetAxis("Vertical") * Forward );
+		Direction = ( Input.GetAxis("Horizontal") * Right ) + ( Input.GetAxis("Vertical") * Forward );
 	}
 
 	void Move_Attach ( ) {
@@ -285,11 +285,11 @@ public class Character : MonoBehaviour {
 	}
 
 	void HPHide () {
-		float sizeZ;
+		float sizeX;
 		// The bar width is the HP fraction: 6 of 10 gives 0.6. Negative HP gives a negative scale.
 		// MaxHP of zero gives infinity or NaN.
-		sizeZ = ( (float)HP / MaxHP );
-		UI_HPBar.localScale = new Vector3( sizeZ , 1, 1);
+		sizeX = ( (float)HP / MaxHP );
+		UI_HPBar.localScale = new Vector3( sizeX , 1, 1);
 	}
 
 }

@@ -11,7 +11,7 @@ public class Credit : MonoBehaviour {
 		_ani.PlayQueued ("Credit");
 		// The skip prompt appears after 5 seconds; the title loads 90 seconds after that, unless
 		// Escape is pressed first.
-		Invoke ("Hide_Skip", 5f);
+		Invoke ("Show_Skip", 5f);
 		Invoke ("Load_Title", 5f + 90f);
 		try{
 			// Takes whatever AudioSource is found, so it can be destroyed before returning to the
@@ -28,7 +28,7 @@ public class Credit : MonoBehaviour {
 		}
 	}
 
-	private void Hide_Skip(){
+	private void Show_Skip(){
 		Skip.SetActive (true);
 	}
 

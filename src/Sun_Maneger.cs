@@ -285,10 +285,10 @@ public class Sun_Maneger : MonoBehaviour {
 		// Clouds exist only in the Stage02 scene, so other scenes skip the search.
 		if (Application.loadedLevelName == "Stage02") {
 
-			Stage02_Colud[] _stage02_colud = FindObjectsOfType<Stage02_Colud>(); 
+			Stage02_Colud[] clouds = FindObjectsOfType<Stage02_Colud>(); 
 			
-			foreach (Stage02_Colud _stage02 in _stage02_colud) {
-				_stage02.Shadow_Switch(f);
+			foreach (Stage02_Colud cloud in clouds) {
+				cloud.Shadow_Switch(f);
 			}
 		}
 	}
@@ -298,14 +298,14 @@ public class Sun_Maneger : MonoBehaviour {
 	/// </summary>
 	public void Switch_Shadow_Enemy() {
 		Enemy_Base[] all_base = FindObjectsOfType<Enemy_Base> ();
-		Enemy_Balor[] all_shadow = FindObjectsOfType<Enemy_Balor>();
+		Enemy_Balor[] all_balor = FindObjectsOfType<Enemy_Balor>();
 
 		//影の表示を消していく
 		foreach (var item in all_base) {
 			item.Switch_Shadow_Area(false);
 		}
 		//影生成
-		foreach (var item in all_shadow) {
+		foreach (var item in all_balor) {
 			item.Switch_Shadow_Area(true);
 		}
 	}

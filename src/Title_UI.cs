@@ -473,17 +473,17 @@ public class Title_UI : MonoBehaviour {
         if (b)
         {
             // Full screen uses the monitor's current resolution.
-            int k = Screen.currentResolution.width;
-            int i = Screen.currentResolution.height;
-            Screen.SetResolution(k, i, true);
+            int width = Screen.currentResolution.width;
+            int height = Screen.currentResolution.height;
+            Screen.SetResolution(width, height, true);
         }
         else
         {
             // Windowed mode is 100 pixels smaller than the monitor on each axis; for example,
             // 1920x1080 becomes 1820x980.
-            int k = Screen.currentResolution.width - 100;
-            int i = Screen.currentResolution.height - 100 ;
-            Screen.SetResolution(k, i, false);
+            int width = Screen.currentResolution.width - 100;
+            int height = Screen.currentResolution.height - 100 ;
+            Screen.SetResolution(width, height, false);
         }
         // The check marks follow the requested mode, not a read-back of Screen.fullScreen.
         FullScreen_Hide_Update(b);
@@ -497,16 +497,16 @@ public class Title_UI : MonoBehaviour {
         // The check mark at each array index matches the quality level with the same number, so
         // QualityCheck[0] goes with level 0. Levels beyond the array length light no mark.
         int i = 0;
-        int k = QualitySettings.GetQualityLevel();
-        foreach (GameObject j in QualityCheck)
+        int level = QualitySettings.GetQualityLevel();
+        foreach (GameObject check in QualityCheck)
         {
-            if (k == i)
+            if (level == i)
             {
-                j.SetActive(true);
+                check.SetActive(true);
             }
             else
             {
-                j.SetActive(false);
+                check.SetActive(false);
             }
             i += 1;
         }

@@ -52,15 +52,15 @@ public class UI_Guide : MonoBehaviour {
             int i = 0;
             // Only the current page stays active. Pages are shown by index, so Guide_Pages must
             // hold at least Pages entries.
-            foreach(GameObject Pages in Guide_Pages)
+            foreach(GameObject page in Guide_Pages)
             {
                 if(i == pages_count)
                 {
-                    Pages.SetActive(true);
+                    page.SetActive(true);
                 }
                 else
                 {
-                    Pages.SetActive(false);
+                    page.SetActive(false);
                 }
                 i += 1;
             }
