@@ -195,7 +195,7 @@ public class Character : MonoBehaviour {
 		Enemy_Base[ ] allEnemies = FindObjectsOfType<Enemy_Base>( );
 		Transform[] allTransforms = allEnemies.Select(e => e.transform).ToArray();
 		// Nearest first: enemies at 3 and 8 units put the one at 3 at index 0.
-		Transform[] trArray = allTransforms.OrderBy(e => Vector3.Distance(e.transform.position,transform.position)).ToArray( );
+		Transform[] trArray = allTransforms.OrderBy(e => Vector3.Distance(e.position,transform.position)).ToArray( );
 		try{
 			if( trArray[i] == null ) {
 				return null;

@@ -12,7 +12,7 @@ public class Credit : MonoBehaviour {
 		// The skip prompt appears after 5 seconds; the title loads 90 seconds after that, unless
 		// Escape is pressed first.
 		Invoke ("Show_Skip", 5f);
-		Invoke ("Load_Title", 5f + 90f);
+		Invoke ("Load_Title", 95f);
 		try{
 			// Takes whatever AudioSource is found, so it can be destroyed before returning to the
 			// title.

@@ -21,7 +21,7 @@ public class End_Goal : MonoBehaviour {
 				isplay=true;
 				_animation.PlayQueued ("Ending");
 				// Waits 11.5 seconds for the ending clip before loading credits.
-				Invoke ("Load_Credit",0.5f + 11f);
+				Invoke ("Load_Credit",11.5f);
 			}
 		}
 	}

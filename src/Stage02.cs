@@ -276,7 +276,7 @@ public class Stage02 : MonoBehaviour {
 	/// the enemy at Start_Point with no entry animation.
 	/// </summary>
 	public void Enemy_00_Instance(int i){
-		GameObject _enemy = Instantiate(Enemy_00, Start_Point.transform.position, Quaternion.identity);
+		GameObject _enemy = Instantiate(Enemy_00, Start_Point.position, Quaternion.identity);
 
 		if (i == 0) {
 			_enemy.GetComponent<Enemy_Base> ()._animation.PlayQueued ("Enemy_00_Instance_0");
@@ -297,7 +297,7 @@ public class Stage02 : MonoBehaviour {
 	}
 
 	public void Enemy_01_Instance(int i){
-		GameObject _enemy = Instantiate(Enemy_01, Start_Point.transform.position, Quaternion.identity);
+		GameObject _enemy = Instantiate(Enemy_01, Start_Point.position, Quaternion.identity);
 		
 		if (i == 0) {
 			_enemy.GetComponent<Enemy_Base> ()._animation.PlayQueued ("Enemy_01_Instance_0");

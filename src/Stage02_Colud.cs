@@ -16,8 +16,7 @@ public class Stage02_Colud : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		float Sun_Angle = FindObjectOfType<Sun_Maneger> ().Sun_Angle;
-		Shadow_Switch (Sun_Angle);
+		Shadow_Switch (FindObjectOfType<Sun_Maneger> ().Sun_Angle);
 	}
 	
 	// Update is called once per frame
